@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable]
+public class ColorMaterial {
+	public AircraftColor color;
+	public Material material;
+}

@@ -1,0 +1,289 @@
+using UnityEngine;
+using System.Collections;
+
+[System.Serializable]
+public class PlayerController : MonoBehaviour {
+	public bool useAccelerometer		= false;
+	public float accelerometerSensitivity	= 0.3f;
+	
+	/// <summary>
+	/// Touch input sets this through MoveLeft/MoveRight; Update consumes it and sets it back to
+	/// None each frame, so a button must call again every frame to keep steering.
+	/// </summary>
+	private Direction direction		= Direction.None;
+	private Motor motor;
+	
+	/// <summary>
+	/// Paired by index with sidewaysSpeeds; both arrays need the same length, and at least one
+	/// entry each, or ApplyCurrentSpeed reads past the end.
+	/// </summary>
+	public float[] forwardSpeeds;
+	public float[] sidewaysSpeeds;
+	public float increaseSpeedAfter		= 5;
+	private int currentSpeedIndex;
+	
+	private int collectedCoins;
+	private bool isInvincible;
+	
+	private GameController gameController;
+	
+	public bool hangarMode			= false;
+	
+	private PlayerStats playerStats;
+	
+	/// <summary>
+	/// Each flash cycle is off then on, so the warning before a power ends lasts flashIterations *
+	/// 2 * flashDuration, 5 * 2 * 0.2 = 2 seconds.
+	/// </summary>
+	private int flashIterations		= 5;
+	private float flashDuration		= 0.2f;
+	
+	public GameObject[] boostParticleEffects;
+	public GameObject shieldObject;
+	
+	public Material playerMagnetMaterial;
+	
+	public virtual void Awake () {
+		playerStats = FindObjectOfType(typeof(PlayerStats)) as PlayerStats;
+	}
+	
+	public virtual void Start () {
+		// A length mismatch is only logged; play still starts.
+		var _e_0 = (forwardSpeeds.Length != sidewaysSpeeds.Length);
+		if (_e_0) {
+			Debug.LogError("Forward speed array size does not match Sideways speed");
+		}
+		motor = GetComponent(typeof(Motor)) as Motor;
+		currentSpeedIndex = 0;
+		ApplyCurrentSpeed();
+		StartCoroutine(IncreaseSpeedCoroutine());
+		HideAllParticleEffects();
+	}
+
+	public virtual void Update () {
+		if (!hangarMode) {
+			motor.StopHangarMode();
+			if (useAccelerometer) {
+				var Acceleration = AccelerometerHorizontal();
+				// Tilt inside [-sensitivity, sensitivity] leaves the direction as set by touch, so
+				// touch steering still works with the accelerometer on.
+				var _e_0 = (Acceleration >= -accelerometerSensitivity) == false;
+				if (_e_0) {
+					direction = Direction.Left;
+				} else {
+					var _e_1 = (Acceleration <= accelerometerSensitivity) == false;
+					if (_e_1) {
+						direction = Direction.Right;
+					}
+				}
+			}
+			var _e_2 = (direction == Direction.Left);
+			if (_e_2) {
+				motor.MoveLeft();
+			} else {
+				var _e_3 = (direction == Direction.Right);
+				if (_e_3) {
+					motor.MoveRight();
+				} else {
+					motor.ResetRotation();
+				}
+			}
+			// Reset every frame so steering stops as soon as input stops.
+			direction = Direction.None;
+		} else {
+			motor.StartHangarMode();
+		}
+	}
+	
+	public virtual void MoveLeft () {
+		direction = Direction.Left;
+	}
+	
+	public virtual void MoveRight () {
+		direction = Direction.Right;
+	}
+	
+	public virtual void SetGameController (GameController controller) {
+		gameController = controller;
+	}
+	
+	private void HideAllParticleEffects () {
+		HideBoostParticles();
+		shieldObject.SetActive(false);
+	}
+	
+	/// <summary>
+	/// The vector is normalized before taking x, so the result lies in [-1, 1] however hard the
+	/// device is shaken, which keeps accelerometerSensitivity a fraction of full tilt.
+	/// </summary>
+	public virtual float AccelerometerHorizontal () {
+		float Acceleration = 0;
+		var AccelerationVector = Input.acceleration;
+		AccelerationVector.Normalize();
+		Acceleration = AccelerationVector.x;
+		Debug.Log("" + Acceleration);
+		return Acceleration;
+	}
+	
+	private void ApplyCurrentSpeed () {
+		motor.IncreaseSpeed(forwardSpeeds[currentSpeedIndex], sidewaysSpeeds[currentSpeedIndex]);
+	}
+	
+	private IEnumerator IncreaseSpeedCoroutine () {
+		while (true) {
+			yield return new WaitForSeconds(increaseSpeedAfter);
+			// The && short-circuits, so no speed step happens in hangar mode; the timer keeps
+			// running meanwhile.
+			var _e_0 = (hangarMode == false) && IncreaseSpeed();
+			if (_e_0) {
+				gameController.FlashTextOnNotificationLabel("Speed Increased!");
+			}
+		}
+	}
+	
+	public virtual bool IncreaseSpeed () {
+		var speedIncreased = false;
+		// At the last index IncreaseSpeed returns false and no notification is shown.
+		var _e_0 = (currentSpeedIndex == forwardSpeeds.Length - 1);
+		if (_e_0) {
+			Debug.Log("Already at max speed index " + currentSpeedIndex);
+		} else {
+			currentSpeedIndex += 1;
+			ApplyCurrentSpeed();
+			speedIncreased = true;
+		}
+		return speedIncreased;
+	}
+	
+	public virtual void ResetCollectedCoinCount () {
+		collectedCoins = 0;
+	}
+	
+	public virtual int GetCollectedCoinCount () {
+		return collectedCoins;
+	}
+	
+	private void ShowBoostParticles () {
+		var _e_0 = (boostParticleEffects as GameObject[]);
+		for (int _i_0 = 0; _i_0 < _e_0.Length; ++_i_0) {
+			var effect = _e_0[_i_0];
+			effect.SetActive(true);
+		}
+	}
+	
+	private void HideBoostParticles () {
+		var _e_0 = (boostParticleEffects as GameObject[]);
+		for (int _i_0 = 0; _i_0 < _e_0.Length; ++_i_0) {
+			var effect = _e_0[_i_0];
+			effect.SetActive(false);
+		}
+	}
+
+	private IEnumerator ApplyBoostPower () {
+		motor.ApplyBoost();
+		ShowBoostParticles();
+		// The full duration comes first and the flashing is added after it, so the power lasts
+		// duration + 2 seconds with the default values.
+		yield return new WaitForSeconds((FindObjectOfType(typeof(PlayerStats)) as PlayerStats)
+			.powerDurations.GetCurrentBoostDuration());
+		var iterations = flashIterations;
+		while (iterations > 0) {
+			HideBoostParticles();
+			yield return new WaitForSeconds(flashDuration);
+			ShowBoostParticles();
+			yield return new WaitForSeconds(flashDuration);
+			iterations -= 1;
+		}
+		// Picking up a second boost while one runs starts a second coroutine; whichever finishes
+		// first stops the boost for both.
+		motor.StopApplyingBoost();
+		HideBoostParticles();
+	}
+	
+	public virtual void MakeInvincibleAfterContinue () {
+		StartCoroutine(ApplyInvincibilityPower());
+	}
+
+	private IEnumerator ApplyInvincibilityPower () {
+		isInvincible = true;
+		shieldObject.SetActive(true);
+		yield return new WaitForSeconds((FindObjectOfType(typeof(PlayerStats)) as PlayerStats)
+			.powerDurations.GetCurrentInvincibleDuration());
+		var iterations = flashIterations;
+		while (iterations > 0) {
+			shieldObject.SetActive(false);
+			yield return new WaitForSeconds(flashDuration);
+			shieldObject.SetActive(true);
+			yield return new WaitForSeconds(flashDuration);
+			iterations -= 1;
+		}
+		shieldObject.SetActive(false);
+		// Overlapping shields share this flag, so the earlier coroutine clears invincibility while
+		// a later one still shows its shield.
+		isInvincible = false;
+	}
+
+	private IEnumerator ApplyCoinMagnetPower () {
+		var matReplacer = GetComponent(typeof(MaterialReplacer)) as MaterialReplacer;
+		matReplacer.ReplaceOriginalMaterials(playerMagnetMaterial);
+		(FindObjectOfType(typeof(CoinPowerPlacementController)) as CoinPowerPlacementController)
+			.StartMagnetCoinsToPlayer();
+		yield return new WaitForSeconds((FindObjectOfType(typeof(PlayerStats)) as PlayerStats)
+			.powerDurations.GetCurrentCoinMagnetDuration());
+		var iterations = flashIterations;
+		while (iterations > 0) {
+			matReplacer.ApplyOriginalMaterials();
+			yield return new WaitForSeconds(flashDuration);
+			matReplacer.ReplaceOriginalMaterials(playerMagnetMaterial);
+			yield return new WaitForSeconds(flashDuration);
+			iterations -= 1;
+		}
+		matReplacer.ApplyOriginalMaterials();
+		(FindObjectOfType(typeof(CoinPowerPlacementController)) as CoinPowerPlacementController)
+			.StopMagnetCoinsToPlayer();
+	}
+	
+	public virtual void OnTriggerEnter (Collider other) {
+		Debug.Log(string.Format("OTE {0} {1}", gameObject.name, other.gameObject.name));
+		// The root's tag is compared, so a hit on any child collider counts as its whole pickup.
+		var _e_0 = other.transform.root.tag;
+		var _e_1 = _e_0 == "Coin";
+		if (_e_1) {
+			collectedCoins += 1;
+			Debug.Log("Coins " + collectedCoins);
+		} else {
+			var _e_2 = _e_0 == "Boost";
+			if (_e_2) {
+				var _e_3 = playerStats.powerDurations.HasInvincibleBoost();
+				if (_e_3) {
+					StartCoroutine(ApplyInvincibilityPower());
+					StartCoroutine(ApplyBoostPower());
+					gameController.FlashTextOnNotificationLabel("Invincible Boost!");
+				} else {
+					StartCoroutine(ApplyBoostPower());
+					gameController.FlashTextOnNotificationLabel("Boost!");
+				}
+			} else {
+				var _e_4 = _e_0 == "Invincibility";
+				if (_e_4) {
+					StartCoroutine(ApplyInvincibilityPower());
+					gameController.FlashTextOnNotificationLabel("Invincible!");
+				} else {
+					var _e_5 = _e_0 == "CoinMagnet";
+					if (_e_5) {
+						StartCoroutine(ApplyCoinMagnetPower());
+						gameController.FlashTextOnNotificationLabel("Coin Magnet!");
+					} else {
+						// Any tag not listed above counts as an obstacle and kills the player
+						// unless a shield is active.
+						var _e_6 = isInvincible == false;
+						if (_e_6) {
+							gameController.PlayerIsDead();
+						}
+					}
+				}
+			}
+		}
+	}
+	public virtual void Main () {}
+}
