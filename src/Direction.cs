@@ -1,0 +1,9 @@
+/// <summary>
+/// Where a motor steers this frame.
+/// </summary>
+public enum Direction
+{
+    None,
+    Left,
+    Right
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// The outcome of spending from the wallet.
+/// </summary>
+public enum TransactionStatus
+{
+    Successful,
+    InsufficientBalance
+}

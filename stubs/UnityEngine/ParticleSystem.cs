@@ -1,0 +1,22 @@
+// Stand-in for the Unity engine's ParticleSystem: nothing is drawn, only whether it plays.
+namespace UnityEngine
+{
+    public class ParticleSystem : Component
+    {
+        public bool isPlaying { get; private set; }
+
+        public void Play()
+        {
+            isPlaying = true;
+        }
+
+        public void Stop()
+        {
+            isPlaying = false;
+        }
+
+        public void Clear()
+        {
+        }
+    }
+}
