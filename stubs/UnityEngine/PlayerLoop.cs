@@ -75,8 +75,13 @@ namespace UnityEngine
                     coroutine.Advance();
             coroutines.RemoveAll(coroutine => coroutine.stopped || coroutine.owner.destroyed);
             Broadcast("LateUpdate");
-            GUI.drawn.Clear();
-            Broadcast("OnGUI");
+            // As in Unity, OnGUI runs once for the input event and once more to repaint; the host
+            // sees what the repaint drew.
+            for (int pass = 0; pass < 2; pass++)
+            {
+                GUI.drawn.Clear();
+                Broadcast("OnGUI");
+            }
             foreach (Object obj in destroyQueue.ToArray())
                 DestroyNow(obj);
             destroyQueue.Clear();
