@@ -134,6 +134,9 @@ public class GameHost
         }
         if (Camera.main != null)
             Console.WriteLine("camera: " + Camera.main.transform.position);
+        GameObject player = GameObject.FindGameObjectWithTag("Player");
+        if (Application.loadedLevelName == SceneLoadHelper.STAGE_SCENE_NAME && player != null)
+            Console.WriteLine("player: " + player.transform.position + ", speed " + player.GetComponent<Motor>().forwardSpeed.ToString("F1", CultureInfo.InvariantCulture));
     }
 
     void Press(string action)
@@ -176,9 +179,15 @@ public class GameHost
             Console.WriteLine("run takes seconds, not " + seconds);
             return;
         }
+        bool loaded = false;
         for (int frame = 0; frame < Math.Round(time / FRAME_SECONDS) && !Application.quitRequested; frame++)
-            if (PlayerLoop.Frame(FRAME_SECONDS))
+        {
+            loaded = PlayerLoop.Frame(FRAME_SECONDS);
+            if (loaded)
                 Console.WriteLine("Scene: " + Application.loadedLevelName);
+        }
+        if (loaded)
+            PlayerLoop.Frame(FRAME_SECONDS);
     }
 
     void Hold(string side)

@@ -33,6 +33,7 @@ public static class Scenes
         Register(SceneLoadHelper.UPGRADES_SCENE_NAME, () => Widgets(Manager<UpgradesManager>()));
         Register(SceneLoadHelper.STORE_SCENE_NAME, Store);
         Register(SceneLoadHelper.LOADING_SCENE_NAME, Loading);
+        Register(SceneLoadHelper.STAGE_SCENE_NAME, Stage);
         Register(STOREKIT_TEST_SCENE_NAME, () => Manager<JSSceneManager>().productIdentifiers = productIdentifiers);
     }
 
@@ -99,6 +100,91 @@ public static class Scenes
             "Spend gems to continue after a crash." };
         loader.loadNextSceneAfter = 2;
         Widgets(loader);
+    }
+
+    /// <summary>
+    /// The camera follows the player from behind and above; enemies, coins, powers, clouds and
+    /// the ground are placed ahead of it.
+    /// </summary>
+    static void Stage()
+    {
+        GameObject camera = MainCamera(new Vector3(0, 6, -12));
+        camera.transform.rotation = Quaternion.Euler(20, 0, 0);
+        Add<Camera2DFollow>(camera).offset = new Vector3(0, 6, -12);
+
+        GameController game = Manager<GameController>();
+        Add<AudioSource>(game.gameObject);
+        game.explosion = Prefab("Explosion");
+        Widgets(game);
+        Widgets(game.gameOverUILabels, "gameOver.");
+        TweenAlpha notificationTween = Add<TweenAlpha>(game.notificationLabel.gameObject);
+        notificationTween.duration = 0.3f;
+        notificationTween.from = 0;
+        notificationTween.to = 1;
+        notificationTween.callWhenFinished = "ResetNotificationLabel";
+
+        EnemyPlacementController enemies = Add<EnemyPlacementController>(new GameObject("EnemyPlacementController"));
+        enemies.enemyPrefabs = new GameObject[] { EnemyPrefab("Enemy1"), EnemyPrefab("Enemy2") };
+        enemies.numberOfInstancesPerPrefab = 3;
+        enemies.enemyColorMaterials = new ColorMaterial[colorMaterials.Count];
+        foreach (AircraftColor color in colorMaterials.Keys)
+            enemies.enemyColorMaterials[(int)color] = new ColorMaterial { color = color, material = colorMaterials[color] };
+        enemies.enemyInitialPosition = new Vector3(0, 0, 60);
+        enemies.minZDistance = 20;
+        enemies.maxZDistance = 40;
+
+        CoinPowerPlacementController pickups = Add<CoinPowerPlacementController>(new GameObject("CoinPowerPlacementController"));
+        pickups.coinPrefab = Prefab("Coins");
+        pickups.coinPrefab.tag = "Coin";
+        Add<CoinPatternGenerator>(pickups.coinPrefab);
+        for (int i = 0; i < 5; i++)
+        {
+            GameObject coin = Child(pickups.coinPrefab, "Coin");
+            coin.tag = "Coin";
+            coin.transform.localPosition = new Vector3(0, 0, 2 * i);
+            Add<Collider>(coin);
+        }
+        pickups.numberOfCoinInstances = 3;
+        pickups.coinInitialPosition = new Vector3(0, 0, 40);
+        pickups.coinMinDistance = 30;
+        pickups.coinMaxDistance = 50;
+        pickups.powerPrefabs = new GameObject[] { PickupPrefab("Boost"), PickupPrefab("Invincibility"), PickupPrefab("CoinMagnet") };
+        pickups.powerInitialPosition = new Vector3(0, 0, 100);
+        pickups.powerMinDistance = 80;
+        pickups.powerMaxDistance = 120;
+
+        InfiniteEnvironment environment = Add<InfiniteEnvironment>(new GameObject("InfiniteEnvironment"));
+        environment.plane1Prefab = Prefab("Ground1");
+        environment.plane2Prefab = Prefab("Ground2");
+        environment.plane1Prefab.transform.localScale = environment.plane2Prefab.transform.localScale = new Vector3(3, 1, 10);
+        environment.cloudSystem = Prefab("Cloud");
+        Add<ParticleSystem>(environment.cloudSystem);
+        environment.cloudCount = 3;
+        environment.cloudInitialPosition = new Vector3(0, 10, 30);
+
+        Add<ChartboostHelper>(new GameObject("ChartboostHelper"));
+    }
+
+    static GameObject EnemyPrefab(string name)
+    {
+        GameObject enemy = PickupPrefab("Enemy");
+        enemy.name = name;
+        Add<Rigidbody>(enemy).isKinematic = true;
+        GameObject model = Child(enemy, "Model");
+        Motor motor = Add<Motor>(enemy);
+        motor.forwardSpeed = 5;
+        motor.sidewaysSpeed = 4;
+        motor.modelToRotate = model.transform;
+        Add<MaterialReplacer>(enemy).meshRenderers = new MeshRenderer[] { Add<MeshRenderer>(model) };
+        return enemy;
+    }
+
+    static GameObject PickupPrefab(string tag)
+    {
+        GameObject pickup = Prefab(tag);
+        pickup.tag = tag;
+        Add<Collider>(pickup);
+        return pickup;
     }
 
     static void CreatePlayerStats()

@@ -390,6 +390,7 @@ public class GameController : MonoBehaviour
 
     public void LoadUpgradesAction()
     {
+        Time.timeScale = 1.0f;
         SceneLoadHelper.LoadUpgradesWithBackToSceneName(SceneLoadHelper.HANGAR_SCENE_NAME);
     }
     

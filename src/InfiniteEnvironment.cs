@@ -30,6 +30,10 @@ public class InfiniteEnvironment : MonoBehaviour {
 		if (_e_0) {
 			player = GameObject.FindGameObjectWithTag("Player").transform;
 		}
+		plane1 = (Instantiate(plane1Prefab, new Vector3(xPosition, yPosition, nextZPosition), Quaternion.identity) as GameObject).transform;
+		SetNextZPositionAfterPlane(plane1);
+		plane2 = (Instantiate(plane2Prefab, new Vector3(xPosition, yPosition, nextZPosition), Quaternion.identity) as GameObject).transform;
+		SetNextZPositionAfterPlane(plane2);
 		cloudInstances = new GameObject[cloudCount];
 		nextCloudPosition = cloudInitialPosition;
 		for (var i = 0; i < cloudCount; ++i) {
@@ -42,6 +46,8 @@ public class InfiniteEnvironment : MonoBehaviour {
 	}
 	
 	public virtual void Update () {
+		RecyclePlane(plane1);
+		RecyclePlane(plane2);
 		RecycleClouds();
 	}
 	

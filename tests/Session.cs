@@ -29,6 +29,32 @@ public sealed class Session : IDisposable
         get { return (PlayerStats)UnityEngine.Object.FindObjectOfType(typeof(PlayerStats)); }
     }
 
+    public static GameObject Player
+    {
+        get { return GameObject.FindGameObjectWithTag("Player"); }
+    }
+
+    /// <summary>
+    /// The first active object of the scene with that name.
+    /// </summary>
+    public static GameObject Named(string name)
+    {
+        foreach (UnityEngine.Object found in UnityEngine.Object.FindObjectsOfType(typeof(GameObject)))
+            if (found.name == name)
+                return (GameObject)found;
+        return null;
+    }
+
+    /// <summary>
+    /// A new session on the stage, as `load Stage` brings it up.
+    /// </summary>
+    public static Session OnStage()
+    {
+        var session = new Session();
+        session.Do("load Stage");
+        return session;
+    }
+
     /// <summary>
     /// Quits and starts the program again over the same saved data.
     /// </summary>
