@@ -16,6 +16,7 @@ public class FlyingTests
         using var session = Session.OnStage();
         Assert.Equal("Yellow", Session.Player.GetComponent<MaterialReplacer>().meshRenderers[0].material.name);
         Assert.StartsWith("Tap left or right on screen to control!", session.Shown("notificationLabel"));
+        Assert.True(Session.Named("GameController").GetComponent<AudioSource>().isPlaying);
 
         session.Do("run 3");
         Assert.Equal("20.0 m/s", session.Shown("speedLabel"));
@@ -54,8 +55,9 @@ public class FlyingTests
     public void WithTheAccelerometerChosenTiltSteersPastItsSensitivityOnly()
     {
         using var session = new Session();
-        session.Do("load Options", "check accelerometerCheckBox", "press BackButtonAction", "load Stage");
+        session.Do("load Options", "check accelerometerCheckBox", "uncheck soundCheckBox", "press BackButtonAction", "load Stage");
         Assert.StartsWith("Tilt to control!", session.Shown("notificationLabel"));
+        Assert.False(Session.Named("GameController").GetComponent<AudioSource>().isPlaying);
 
         session.Do("tilt 0.1 0 -1", "run 1");
         Assert.Equal(0, Session.Player.transform.position.x);
@@ -77,7 +79,9 @@ public class FlyingTests
         Assert.All(enemies, enemy => Assert.NotEqual("Yellow", enemy.GetComponent<MaterialReplacer>().meshRenderers[0].material.name));
         Assert.Contains(enemies, enemy => enemy.shouldObstructPlayer);
         Assert.All(UnityEngine.Object.FindObjectsOfType(typeof(CoinPatternGenerator)), coins => Assert.True(((CoinPatternGenerator)coins).transform.position.z > playerZ - 10));
-        Assert.All(UnityEngine.Object.FindObjectsOfType(typeof(ParticleSystem)), cloud => Assert.True(((ParticleSystem)cloud).transform.position.z > Camera.main.transform.position.z));
+        Assert.All(UnityEngine.Object.FindObjectsOfType(typeof(ParticleSystem)).Cast<ParticleSystem>(), cloud => Assert.True(cloud.isPlaying && cloud.transform.position.z > Camera.main.transform.position.z));
+        var powers = UnityEngine.Object.FindObjectsOfType(typeof(Collider)).Cast<Collider>().Where(power => power.tag == "Boost" || power.tag == "Invincibility" || power.tag == "CoinMagnet");
+        Assert.Single(powers, power => power.transform.position.z > playerZ - 10);
         var ground = UnityEngine.Object.FindObjectsOfType(typeof(GameObject)).Cast<GameObject>().Where(plane => plane.name.StartsWith("Ground")).ToArray();
         Assert.Equal(2, ground.Length);
         Assert.All(ground, plane => Assert.True(plane.transform.position.z + 50 > playerZ - 50));

@@ -30,7 +30,7 @@ namespace UnityEngine
             awakeQueue = null;
             pendingLevel = null;
             frameCount = 0;
-            Time.now = Time.real = 0;
+            Time.now = 0;
             Time.timeScale = 1;
             Input.fingerDown = false;
             Input.releasedKey = KeyCode.None;
@@ -67,7 +67,6 @@ namespace UnityEngine
             Time.realDelta = seconds;
             Time.deltaTime = seconds * Time.timeScale;
             Time.now += Time.deltaTime;
-            Time.real += seconds;
             RunStarts();
             Broadcast("Update");
             foreach (Coroutine coroutine in coroutines.ToArray())
