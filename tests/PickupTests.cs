@@ -8,7 +8,7 @@ public class PickupTests
     {
         Transform player = Session.Player.transform;
         for (int i = 0; i < player.childCount; i++)
-            if (player.GetChild(i).name == name)
+            if (player.GetChild(i).gameObject.name == name)
                 return player.GetChild(i).gameObject.activeSelf;
         return false;
     }

@@ -17,12 +17,6 @@ namespace UnityEngine
             get { return owner.transform; }
         }
 
-        public override string name
-        {
-            get { return owner.name; }
-            set { owner.name = value; }
-        }
-
         public string tag
         {
             get { return owner.tag; }

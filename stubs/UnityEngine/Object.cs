@@ -11,7 +11,7 @@ namespace UnityEngine
         string objectName;
         internal bool destroyed;
 
-        public virtual string name
+        public string name
         {
             get { return objectName; }
             set { objectName = value; }
