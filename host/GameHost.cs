@@ -206,13 +206,12 @@ public class GameHost
     {
         string[] parts = values.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         float[] axes = new float[3];
-        if (parts.Length != 3 || !Array.TrueForAll(parts, part => float.TryParse(part, NumberStyles.Float, CultureInfo.InvariantCulture, out _)))
-        {
-            Console.WriteLine("tilt takes three numbers X Y Z");
-            return;
-        }
-        for (int i = 0; i < 3; i++)
-            axes[i] = float.Parse(parts[i], CultureInfo.InvariantCulture);
+        for (int i = 0; i < axes.Length; i++)
+            if (parts.Length != axes.Length || !float.TryParse(parts[i], NumberStyles.Float, CultureInfo.InvariantCulture, out axes[i]))
+            {
+                Console.WriteLine("tilt takes three numbers X Y Z");
+                return;
+            }
         Input.acceleration = new Vector3(axes[0], axes[1], axes[2]);
         Step();
     }
