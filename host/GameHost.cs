@@ -84,6 +84,9 @@ public class GameHost
             case "tap":
                 Tap(argument);
                 break;
+            case "network":
+                Network(argument);
+                break;
             case "load":
                 Load(argument);
                 break;
@@ -260,6 +263,17 @@ public class GameHost
             return;
         }
         GUI.tapped = text;
+        Step();
+    }
+
+    void Network(string state)
+    {
+        if (state != "off" && state != "on")
+        {
+            Console.WriteLine("network takes off or on, not " + state);
+            return;
+        }
+        Application.internetReachability = state == "off" ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
         Step();
     }
 

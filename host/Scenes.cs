@@ -174,6 +174,8 @@ public static class Scenes
         Motor motor = Add<Motor>(enemy);
         motor.forwardSpeed = 5;
         motor.sidewaysSpeed = 4;
+        motor.leftViewportBound = 0.1f;
+        motor.rightViewportBound = 0.9f;
         motor.modelToRotate = model.transform;
         Add<MaterialReplacer>(enemy).meshRenderers = new MeshRenderer[] { Add<MeshRenderer>(model) };
         return enemy;

@@ -89,19 +89,22 @@ public class FlyingTests
     }
 
     [Fact]
-    public void AnObstructingEnemySteersTowardThePlayerAndAnotherHoldsItsLine()
+    public void AnObstructingEnemySteersTowardThePlayerFromEitherSideAndAnotherHoldsItsLine()
     {
         using var session = Session.OnStage();
         session.Do("run 1");
         var enemies = UnityEngine.Object.FindObjectsOfType(typeof(EnemyController)).Cast<EnemyController>().ToArray();
-        foreach (EnemyController enemy in enemies.Take(2))
-            enemy.transform.position = new Vector3(3, 0, Session.Player.transform.position.z + 200);
-        enemies[0].shouldObstructPlayer = true;
-        enemies[1].shouldObstructPlayer = false;
+        float[] startX = { -3, 3, 3 };
+        for (int i = 0; i < startX.Length; i++)
+        {
+            enemies[i].transform.position = new Vector3(startX[i], 0, Session.Player.transform.position.z + 200);
+            enemies[i].shouldObstructPlayer = i < 2;
+        }
 
         session.Do("run 5.1");
 
-        Assert.True(enemies[0].transform.position.x < 2.5f);
-        Assert.Equal(3, enemies[1].transform.position.x);
+        Assert.True(enemies[0].transform.position.x > -2.5f);
+        Assert.True(enemies[1].transform.position.x < 2.5f);
+        Assert.Equal(3, enemies[2].transform.position.x);
     }
 }

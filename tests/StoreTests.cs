@@ -56,8 +56,7 @@ public class StoreTests
     public void WithoutANetworkTheStoreKitTestScreenLoadsNothing()
     {
         using var session = new Session();
-        session.Do("load StoreKitTest");
-        Application.internetReachability = NetworkReachability.NotReachable;
+        session.Do("load StoreKitTest", "network off");
 
         session.Do("tap Load Products");
 
