@@ -167,18 +167,30 @@ public static class Scenes
 
     static GameObject EnemyPrefab(string name)
     {
-        GameObject enemy = PickupPrefab("Enemy");
-        enemy.name = name;
-        Add<Rigidbody>(enemy).isKinematic = true;
-        GameObject model = Child(enemy, "Model");
-        Motor motor = Add<Motor>(enemy);
+        Motor motor = FlyerPrefab(name, "Enemy");
         motor.forwardSpeed = 5;
         motor.sidewaysSpeed = 4;
+        return motor.gameObject;
+    }
+
+    /// <summary>
+    /// What the aircraft and the enemies share: a kinematic Rigidbody, a Collider, a Model child whose
+    /// MeshRenderer the MaterialReplacer paints, and a Motor that banks the model and steers within
+    /// viewport x 0.1 to 0.9.
+    /// </summary>
+    static Motor FlyerPrefab(string name, string tag)
+    {
+        GameObject flyer = Prefab(name);
+        flyer.tag = tag;
+        Add<Rigidbody>(flyer).isKinematic = true;
+        Add<Collider>(flyer);
+        GameObject model = Child(flyer, "Model");
+        Add<MaterialReplacer>(flyer).meshRenderers = new MeshRenderer[] { Add<MeshRenderer>(model) };
+        Motor motor = Add<Motor>(flyer);
         motor.leftViewportBound = 0.1f;
         motor.rightViewportBound = 0.9f;
         motor.modelToRotate = model.transform;
-        Add<MaterialReplacer>(enemy).meshRenderers = new MeshRenderer[] { Add<MeshRenderer>(model) };
-        return enemy;
+        return motor;
     }
 
     static GameObject PickupPrefab(string tag)
@@ -226,25 +238,16 @@ public static class Scenes
 
     static GameObject AircraftPrefab()
     {
-        GameObject aircraft = Prefab("Aircraft");
-        aircraft.tag = "Player";
-        Add<Rigidbody>(aircraft).isKinematic = true;
-        Add<Collider>(aircraft);
-        GameObject model = Child(aircraft, "Model");
-        MeshRenderer renderer = Add<MeshRenderer>(model);
-        Motor motor = Add<Motor>(aircraft);
-        motor.leftViewportBound = 0.1f;
-        motor.rightViewportBound = 0.9f;
+        Motor motor = FlyerPrefab("Aircraft", "Player");
+        GameObject aircraft = motor.gameObject;
         motor.boostMultiplier = 1.5f;
-        motor.modelToRotate = model.transform;
         PlayerController controller = Add<PlayerController>(aircraft);
         controller.forwardSpeeds = new float[] { 20, 25, 30, 35 };
         controller.sidewaysSpeeds = new float[] { 10, 12, 14, 16 };
         controller.boostParticleEffects = new GameObject[] { Child(aircraft, "BoostParticlesLeft"), Child(aircraft, "BoostParticlesRight") };
         controller.shieldObject = Child(aircraft, "Shield");
         controller.playerMagnetMaterial = new Material("Magnet");
-        Add<MaterialReplacer>(aircraft).meshRenderers = new MeshRenderer[] { renderer };
-        Add<Propeller>(Child(model, "Propeller"));
+        Add<Propeller>(Child(motor.modelToRotate.gameObject, "Propeller"));
         return aircraft;
     }
 
