@@ -46,7 +46,7 @@ public class HangarManager : MonoBehaviour
     {
         // Moves 10% of the remaining distance each frame, so the glide slows as it gets close and
         // its speed depends on frame rate.
-        Camera.main.transform.position = Vector3.Slerp(Camera.main.transform.position, cameraTargetPosition, 0.1f);
+        Camera.main.transform.position = Vector3.Lerp(Camera.main.transform.position, cameraTargetPosition, 0.1f);
 
         coinCountLabel.text = string.Empty + playerStats.wallet.GetCoins();
         gemCountLabel.text = string.Empty + playerStats.wallet.GetGems();

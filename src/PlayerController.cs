@@ -194,14 +194,15 @@ public class PlayerController : MonoBehaviour {
 			yield return new WaitForSeconds(flashDuration);
 			iterations -= 1;
 		}
-		// Picking up a second boost while one runs starts a second coroutine; whichever finishes
-		// first stops the boost for both.
+		// Picking up a second boost stops this coroutine and starts it again, so the newest boost
+		// runs its full duration.
 		motor.StopApplyingBoost();
 		HideBoostParticles();
 	}
 	
 	public virtual void MakeInvincibleAfterContinue () {
-		StartCoroutine(ApplyInvincibilityPower());
+		StopCoroutine("ApplyInvincibilityPower");
+		StartCoroutine("ApplyInvincibilityPower");
 	}
 
 	private IEnumerator ApplyInvincibilityPower () {
@@ -218,8 +219,8 @@ public class PlayerController : MonoBehaviour {
 			iterations -= 1;
 		}
 		shieldObject.SetActive(false);
-		// Overlapping shields share this flag, so the earlier coroutine clears invincibility while
-		// a later one still shows its shield.
+		// A second shield stops this coroutine and starts it again, so only the newest clears
+		// invincibility.
 		isInvincible = false;
 	}
 
@@ -256,17 +257,21 @@ public class PlayerController : MonoBehaviour {
 			if (_e_2) {
 				var _e_3 = playerStats.powerDurations.HasInvincibleBoost();
 				if (_e_3) {
-					StartCoroutine(ApplyInvincibilityPower());
-					StartCoroutine(ApplyBoostPower());
+					StopCoroutine("ApplyInvincibilityPower");
+					StartCoroutine("ApplyInvincibilityPower");
+					StopCoroutine("ApplyBoostPower");
+					StartCoroutine("ApplyBoostPower");
 					gameController.FlashTextOnNotificationLabel("Invincible Boost!");
 				} else {
-					StartCoroutine(ApplyBoostPower());
+					StopCoroutine("ApplyBoostPower");
+					StartCoroutine("ApplyBoostPower");
 					gameController.FlashTextOnNotificationLabel("Boost!");
 				}
 			} else {
 				var _e_4 = _e_0 == "Invincibility";
 				if (_e_4) {
-					StartCoroutine(ApplyInvincibilityPower());
+					StopCoroutine("ApplyInvincibilityPower");
+					StartCoroutine("ApplyInvincibilityPower");
 					gameController.FlashTextOnNotificationLabel("Invincible!");
 				} else {
 					var _e_5 = _e_0 == "CoinMagnet";

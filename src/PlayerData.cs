@@ -37,13 +37,12 @@ public class PlayerData
 			XmlSerializer serializer = new XmlSerializer(typeof(PlayerData));
 			// FileMode.Open throws when no file exists yet; that is an IOException, so the
 			// defaults stay in place.
-			Stream stream = new FileStream( PlayerDataFilePath(), FileMode.Open);
+			using Stream stream = new FileStream( PlayerDataFilePath(), FileMode.Open);
 			XmlReaderSettings readerSettings = new XmlReaderSettings();
 			// A null resolver keeps the reader from fetching any external resources named in the
 			// file.
 			readerSettings.XmlResolver = null;
 			PlayerData loadedPlayerData = serializer.Deserialize(XmlReader.Create(stream, readerSettings)) as PlayerData;
-			stream.Close();
 			Debug.Log(loadedPlayerData);
 			totalDistanceTravelled = loadedPlayerData.totalDistanceTravelled;
 			currentAircraftIndex = loadedPlayerData.currentAircraftIndex;
@@ -61,6 +60,10 @@ public class PlayerData
 		catch( IOException ioException )
 		{
 			Debug.Log("Unable to load player's data: " + ioException);
+		}
+		catch( InvalidOperationException invalidOperationException )
+		{
+			Debug.Log("Unable to load player's data: " + invalidOperationException);
 		}
 	}
 	

@@ -73,6 +73,16 @@ public class PickupTests
     }
 
     [Fact]
+    public void ASecondInvincibilityRenewsTheShieldAndItsProtection()
+    {
+        using var session = Session.OnStage();
+        session.Do("hit Invincibility", "run 3", "hit Invincibility", "run 3.5", "hit Enemy");
+
+        Assert.True(ChildShown("Shield"));
+        Assert.Equal("hidden", session.Shown("continueAlert"));
+    }
+
+    [Fact]
     public void TheCoinMagnetDrawsNearCoinsInAndThenRestoresTheMaterial()
     {
         using var session = Session.OnStage();

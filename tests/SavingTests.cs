@@ -1,3 +1,5 @@
+using System.IO;
+using UnityEngine;
 using Xunit;
 
 public class SavingTests
@@ -17,5 +19,18 @@ public class SavingTests
         Assert.Equal("shown", session.Shown("playButtonObject"));
         session.Do("press UpgradeAction");
         Assert.Equal("1 of 5 stars, buy button shown", session.Shown("boostUpgradeItem"));
+    }
+
+    [Fact]
+    public void ADamagedPlayerDataFileStillLetsTheWalletLoad()
+    {
+        using var session = new Session();
+        Session.Stats.wallet.SpendGems(2);
+        File.WriteAllText(Path.Combine(Application.persistentDataPath, "PlayerData.bin"), "<PlayerData><best");
+
+        session.Restart();
+
+        Assert.Equal("500", session.Shown("coinLabel"));
+        Assert.Equal("3", session.Shown("gemLabel"));
     }
 }
