@@ -73,9 +73,8 @@ public class PlayerData
 		{
 			XmlSerializer serializer = new XmlSerializer(typeof(PlayerData));
 			// FileMode.Create truncates any existing file, so each save replaces the whole file.
-			Stream stream = new FileStream( PlayerDataFilePath(), FileMode.Create);
+			using Stream stream = new FileStream( PlayerDataFilePath(), FileMode.Create);
 			serializer.Serialize( stream, this );
-			stream.Close();
 		}
 		catch( IOException ioException )
 		{
