@@ -18,5 +18,4 @@ public class AboutManager : MonoBehaviour {
 		Debug.Log("Opening skydash-studio");
 		Application.OpenURL("http://skydash-studio.example");
 	}
-	public virtual void Main () {}
 }

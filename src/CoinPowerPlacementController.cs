@@ -10,8 +10,8 @@ public class CoinPowerPlacementController : MonoBehaviour {
 	public float coinMinDistance;
 	public float coinMaxDistance;
 	
-	public UnityEngine.Vector3 coinInitialPosition;
-	private UnityEngine.Vector3 coinNextPosition;
+	public Vector3 coinInitialPosition;
+	private Vector3 coinNextPosition;
 	
 	public GameObject[] powerPrefabs;
 	
@@ -21,8 +21,8 @@ public class CoinPowerPlacementController : MonoBehaviour {
 	public float powerMinDistance;
 	public float powerMaxDistance;
 	
-	public UnityEngine.Vector3 powerInitialPosition;
-	private UnityEngine.Vector3 powerNextPosition;
+	public Vector3 powerInitialPosition;
+	private Vector3 powerNextPosition;
 	
 	public float coinMagnetRadius			= 3;
 	public float recycleAfter			= 10;
@@ -40,18 +40,12 @@ public class CoinPowerPlacementController : MonoBehaviour {
 	public virtual void Update () {
 		RecycleCoins();
 		RecyclePowers();
-		var _e_0 = (coinInstances as GameObject[]);
-		var _e_1 = magnetCoinsToPlayer;
-		if (_e_1) {
-			for (int _i_0 = 0; _i_0 < _e_0.Length; ++_i_0) {
-				var obj = _e_0[_i_0];
+		if (magnetCoinsToPlayer) {
+			foreach (var obj in coinInstances) {
 				var generator = obj.GetComponent(typeof(CoinPatternGenerator)) as CoinPatternGenerator;
-				var _e_2 = generator.Coins();
-				for (int _i_1 = 0; _i_1 < _e_2.Length; ++_i_1) {
-					var coin = _e_2[_i_1];
+				foreach (var coin in generator.Coins()) {
 					var distance = Vector3.Distance(player.position, coin.transform.position);
-					var _e_3 = (distance <= coinMagnetRadius);
-					if (_e_3) {
+					if (distance <= coinMagnetRadius) {
 						// Each frame moves the coin 10% of the way to the player, so it gets close
 						// quickly without ever landing exactly on it.
 						coin.transform.position = Vector3.Slerp(coin.transform.position, player.transform.position, 0.1f);
@@ -85,11 +79,8 @@ public class CoinPowerPlacementController : MonoBehaviour {
 	}
 	
 	private void RecycleCoins () {
-		var _e_0 = (coinInstances as GameObject[]);
-		for (int _i_0 = 0; _i_0 < _e_0.Length; ++_i_0) {
-			var coin = _e_0[_i_0];
-			var _e_1 = (player.position.z - coin.transform.position.z) > recycleAfter;
-			if (_e_1) {
+		foreach (var coin in coinInstances) {
+			if ((player.position.z - coin.transform.position.z) > recycleAfter) {
 				coin.transform.position = coinNextPosition;
 				(coin.GetComponent(typeof(CoinPatternGenerator)) as CoinPatternGenerator)
 					.GenerateRandomPattern();
@@ -99,8 +90,7 @@ public class CoinPowerPlacementController : MonoBehaviour {
 	}
 	
 	private void RecyclePowers () {
-		var _e_0 = (player.position.z - currentPowerOnscreen.transform.position.z) > recycleAfter;
-		if (_e_0) {
+		if ((player.position.z - currentPowerOnscreen.transform.position.z) > recycleAfter) {
 			// The same instance may be picked again; it is simply moved forward.
 			currentPowerOnscreen = powerInstances[Random.Range(0, powerInstances.Length)];
 			currentPowerOnscreen.transform.position = powerNextPosition;
@@ -133,5 +123,4 @@ public class CoinPowerPlacementController : MonoBehaviour {
 	public virtual void StopMagnetCoinsToPlayer () {
 		magnetCoinsToPlayer = false;
 	}
-	public virtual void Main () {}
 }

@@ -18,16 +18,15 @@ public class InfiniteEnvironment : MonoBehaviour {
 	public int cloudCount			= 3;
 	private GameObject[] cloudInstances;
 	
-	public UnityEngine.Vector3 cloudInitialPosition;
+	public Vector3 cloudInitialPosition;
 	
 	public float cloudDistance		= 25;
-	private UnityEngine.Vector3 nextCloudPosition;
+	private Vector3 nextCloudPosition;
 	
 	private Transform player;
 	
 	public virtual void Start () {
-		var _e_0 = GameObject.FindGameObjectWithTag("Player") != null;
-		if (_e_0) {
+		if (GameObject.FindGameObjectWithTag("Player") != null) {
 			player = GameObject.FindGameObjectWithTag("Player").transform;
 		}
 		plane1 = (Instantiate(plane1Prefab, new Vector3(xPosition, yPosition, nextZPosition), Quaternion.identity) as GameObject).transform;
@@ -55,8 +54,7 @@ public class InfiniteEnvironment : MonoBehaviour {
 		var planePositionMax = plane.position.z + plane.lossyScale.z * 5;
 		var planeMax = new Vector3(xPosition, yPosition, planePositionMax);
 		var planePositionMaxOnScreen = Camera.main.WorldToViewportPoint(planeMax);
-		var _e_0 = (planePositionMaxOnScreen.y >= 0) == false;
-		if (_e_0) {
+		if (planePositionMaxOnScreen.y < 0) {
 			var planePosition = plane.position;
 			planePosition.z = nextZPosition;
 			plane.position = planePosition;
@@ -65,23 +63,19 @@ public class InfiniteEnvironment : MonoBehaviour {
 	}
 	
 	public virtual void RecycleClouds () {
-		var _e_0 = (cloudInstances as GameObject[]);
-		for (int _i_0 = 0; _i_0 < _e_0.Length; ++_i_0) {
-			var cloud = _e_0[_i_0];
+		foreach (var cloud in cloudInstances) {
 			var cloudOnScreen = Camera.main.WorldToViewportPoint(cloud.transform.position);
 			// -0.3 lets a cloud sink 30% of the viewport below the bottom edge before moving it,
 			// so it does not vanish while still visible.
-			var _e_1 = (cloudOnScreen.y >= -0.3f) == false;
-			if (_e_1) {
+			if (cloudOnScreen.y < -0.3f) {
 				cloud.transform.position = nextCloudPosition;
 				nextCloudPosition.z += cloudDistance;
-				var _e_2 = player != null;
-				if (_e_2) {
+				if (player != null) {
 					var distance = Vector3.Distance(player.position, Camera.main.transform.position);
-					var a = Camera.main.ViewportToWorldPoint(new Vector3(0, 0, distance));
-					var b = Camera.main.ViewportToWorldPoint(new Vector3(1, 0, distance));
+					var left = Camera.main.ViewportToWorldPoint(new Vector3(0, 0, distance));
+					var right = Camera.main.ViewportToWorldPoint(new Vector3(1, 0, distance));
 					// Without a Player the cloud keeps the last x chosen, or the initial x.
-					nextCloudPosition.x = Random.Range(a.x, b.x);
+					nextCloudPosition.x = Random.Range(left.x, right.x);
 				}
 				// Clear removes the particles left from the old spot so none trail across the
 				// jump.
@@ -97,5 +91,4 @@ public class InfiniteEnvironment : MonoBehaviour {
 		// at this plane's far end.
 		nextZPosition = plane.position.z + plane.lossyScale.z * 10;
 	}
-	public virtual void Main () {}
 }

@@ -49,8 +49,7 @@ public class PlayerController : MonoBehaviour {
 	
 	public virtual void Start () {
 		// A length mismatch is only logged; play still starts.
-		var _e_0 = (forwardSpeeds.Length != sidewaysSpeeds.Length);
-		if (_e_0) {
+		if (forwardSpeeds.Length != sidewaysSpeeds.Length) {
 			Debug.LogError("Forward speed array size does not match Sideways speed");
 		}
 		motor = GetComponent(typeof(Motor)) as Motor;
@@ -64,29 +63,21 @@ public class PlayerController : MonoBehaviour {
 		if (!hangarMode) {
 			motor.StopHangarMode();
 			if (useAccelerometer) {
-				var Acceleration = AccelerometerHorizontal();
+				var acceleration = AccelerometerHorizontal();
 				// Tilt inside [-sensitivity, sensitivity] leaves the direction as set by touch, so
 				// touch steering still works with the accelerometer on.
-				var _e_0 = (Acceleration >= -accelerometerSensitivity) == false;
-				if (_e_0) {
+				if (acceleration < -accelerometerSensitivity) {
 					direction = Direction.Left;
-				} else {
-					var _e_1 = (Acceleration <= accelerometerSensitivity) == false;
-					if (_e_1) {
-						direction = Direction.Right;
-					}
+				} else if (acceleration > accelerometerSensitivity) {
+					direction = Direction.Right;
 				}
 			}
-			var _e_2 = (direction == Direction.Left);
-			if (_e_2) {
+			if (direction == Direction.Left) {
 				motor.MoveLeft();
+			} else if (direction == Direction.Right) {
+				motor.MoveRight();
 			} else {
-				var _e_3 = (direction == Direction.Right);
-				if (_e_3) {
-					motor.MoveRight();
-				} else {
-					motor.ResetRotation();
-				}
+				motor.ResetRotation();
 			}
 			// Reset every frame so steering stops as soon as input stops.
 			direction = Direction.None;
@@ -117,12 +108,11 @@ public class PlayerController : MonoBehaviour {
 	/// device is shaken, which keeps accelerometerSensitivity a fraction of full tilt.
 	/// </summary>
 	public virtual float AccelerometerHorizontal () {
-		float Acceleration = 0;
-		var AccelerationVector = Input.acceleration;
-		AccelerationVector.Normalize();
-		Acceleration = AccelerationVector.x;
-		Debug.Log("" + Acceleration);
-		return Acceleration;
+		var accelerationVector = Input.acceleration;
+		accelerationVector.Normalize();
+		var acceleration = accelerationVector.x;
+		Debug.Log("" + acceleration);
+		return acceleration;
 	}
 	
 	private void ApplyCurrentSpeed () {
@@ -134,8 +124,7 @@ public class PlayerController : MonoBehaviour {
 			yield return new WaitForSeconds(increaseSpeedAfter);
 			// The && short-circuits, so no speed step happens in hangar mode; the timer keeps
 			// running meanwhile.
-			var _e_0 = (hangarMode == false) && IncreaseSpeed();
-			if (_e_0) {
+			if (!hangarMode && IncreaseSpeed()) {
 				gameController.FlashTextOnNotificationLabel("Speed Increased!");
 			}
 		}
@@ -144,8 +133,7 @@ public class PlayerController : MonoBehaviour {
 	public virtual bool IncreaseSpeed () {
 		var speedIncreased = false;
 		// At the last index IncreaseSpeed returns false and no notification is shown.
-		var _e_0 = (currentSpeedIndex == forwardSpeeds.Length - 1);
-		if (_e_0) {
+		if (currentSpeedIndex == forwardSpeeds.Length - 1) {
 			Debug.Log("Already at max speed index " + currentSpeedIndex);
 		} else {
 			currentSpeedIndex += 1;
@@ -164,17 +152,13 @@ public class PlayerController : MonoBehaviour {
 	}
 	
 	private void ShowBoostParticles () {
-		var _e_0 = (boostParticleEffects as GameObject[]);
-		for (int _i_0 = 0; _i_0 < _e_0.Length; ++_i_0) {
-			var effect = _e_0[_i_0];
+		foreach (var effect in boostParticleEffects) {
 			effect.SetActive(true);
 		}
 	}
 	
 	private void HideBoostParticles () {
-		var _e_0 = (boostParticleEffects as GameObject[]);
-		for (int _i_0 = 0; _i_0 < _e_0.Length; ++_i_0) {
-			var effect = _e_0[_i_0];
+		foreach (var effect in boostParticleEffects) {
 			effect.SetActive(false);
 		}
 	}
@@ -247,48 +231,33 @@ public class PlayerController : MonoBehaviour {
 	public virtual void OnTriggerEnter (Collider other) {
 		Debug.Log(string.Format("OTE {0} {1}", gameObject.name, other.gameObject.name));
 		// The root's tag is compared, so a hit on any child collider counts as its whole pickup.
-		var _e_0 = other.transform.root.tag;
-		var _e_1 = _e_0 == "Coin";
-		if (_e_1) {
+		var rootTag = other.transform.root.tag;
+		if (rootTag == "Coin") {
 			collectedCoins += 1;
 			Debug.Log("Coins " + collectedCoins);
-		} else {
-			var _e_2 = _e_0 == "Boost";
-			if (_e_2) {
-				var _e_3 = playerStats.powerDurations.HasInvincibleBoost();
-				if (_e_3) {
-					StopCoroutine("ApplyInvincibilityPower");
-					StartCoroutine("ApplyInvincibilityPower");
-					StopCoroutine("ApplyBoostPower");
-					StartCoroutine("ApplyBoostPower");
-					gameController.FlashTextOnNotificationLabel("Invincible Boost!");
-				} else {
-					StopCoroutine("ApplyBoostPower");
-					StartCoroutine("ApplyBoostPower");
-					gameController.FlashTextOnNotificationLabel("Boost!");
-				}
+		} else if (rootTag == "Boost") {
+			if (playerStats.powerDurations.HasInvincibleBoost()) {
+				StopCoroutine("ApplyInvincibilityPower");
+				StartCoroutine("ApplyInvincibilityPower");
+				StopCoroutine("ApplyBoostPower");
+				StartCoroutine("ApplyBoostPower");
+				gameController.FlashTextOnNotificationLabel("Invincible Boost!");
 			} else {
-				var _e_4 = _e_0 == "Invincibility";
-				if (_e_4) {
-					StopCoroutine("ApplyInvincibilityPower");
-					StartCoroutine("ApplyInvincibilityPower");
-					gameController.FlashTextOnNotificationLabel("Invincible!");
-				} else {
-					var _e_5 = _e_0 == "CoinMagnet";
-					if (_e_5) {
-						StartCoroutine(ApplyCoinMagnetPower());
-						gameController.FlashTextOnNotificationLabel("Coin Magnet!");
-					} else {
-						// Any tag not listed above counts as an obstacle and kills the player
-						// unless a shield is active.
-						var _e_6 = isInvincible == false;
-						if (_e_6) {
-							gameController.PlayerIsDead();
-						}
-					}
-				}
+				StopCoroutine("ApplyBoostPower");
+				StartCoroutine("ApplyBoostPower");
+				gameController.FlashTextOnNotificationLabel("Boost!");
 			}
+		} else if (rootTag == "Invincibility") {
+			StopCoroutine("ApplyInvincibilityPower");
+			StartCoroutine("ApplyInvincibilityPower");
+			gameController.FlashTextOnNotificationLabel("Invincible!");
+		} else if (rootTag == "CoinMagnet") {
+			StartCoroutine(ApplyCoinMagnetPower());
+			gameController.FlashTextOnNotificationLabel("Coin Magnet!");
+		} else if (!isInvincible) {
+			// Any tag not listed above counts as an obstacle and kills the player unless a shield
+			// is active.
+			gameController.PlayerIsDead();
 		}
 	}
-	public virtual void Main () {}
 }
