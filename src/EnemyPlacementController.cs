@@ -131,13 +131,13 @@ public class EnemyPlacementController : MonoBehaviour
                 var randomizer = Random.Range(0, 15);
                 if(randomizer < 10)
                 {
-                    var shouldObstructPlayer = (EnemyController) enemyInstances[i].GetComponent(typeof(EnemyController));
-                    shouldObstructPlayer.shouldObstructPlayer = true;
+                    var enemyController = (EnemyController) enemyInstances[i].GetComponent(typeof(EnemyController));
+                    enemyController.shouldObstructPlayer = true;
                 }
                 else
                 {
-                    var shouldObstructPlayer1 = (EnemyController) enemyInstances[i].GetComponent(typeof(EnemyController));
-                    shouldObstructPlayer1.shouldObstructPlayer = false;
+                    var enemyController = (EnemyController) enemyInstances[i].GetComponent(typeof(EnemyController));
+                    enemyController.shouldObstructPlayer = false;
                 }
             }
         }

@@ -102,14 +102,14 @@ public class GameController : MonoBehaviour
     {
         var playerSpeed = playerMotor.forwardSpeed;
         var isBoosting = playerMotor.IsApplyingBoost();
-        var boostedSpeed = playerMotor.boostMultiplier;
+        var boostMultiplier = playerMotor.boostMultiplier;
         var totalSpeed = playerSpeed;
 
         if(isBoosting)
         {
             // The shown speed includes the boost multiplier while boosting. For example, 20 m/s
             // with a 1.5 multiplier shows "30.0 m/s".
-            totalSpeed *= boostedSpeed;
+            totalSpeed *= boostMultiplier;
         }
         speedLabel.text = string.Format("{0:F1} m/s", totalSpeed);
 
@@ -191,20 +191,20 @@ public class GameController : MonoBehaviour
         this.HideAllAlerts();
 
         var collectedCoins = playerController.GetCollectedCoinCount();
-        var HasCoinDoubler = playerStats.powerDurations.HasCoinDoubler();
+        var hasCoinDoubler = playerStats.powerDurations.HasCoinDoubler();
         var distance = (int) (player.transform.position.z - playerInitialZPosition);
         var scoreBonusPercent = playerStats.GetCurrentAircraft().scoreBonus;
 
         // The coin doubler makes the multiplier 2; otherwise it is 1.
-        var bonusCoins = !HasCoinDoubler ? 1 : 2;
-        var distanceCoin = collectedCoins * bonusCoins;
+        var coinMultiplier = !hasCoinDoubler ? 1 : 2;
+        var earnedCoins = collectedCoins * coinMultiplier;
 
         // Integer division truncates. For example, 1234 m with a 15% bonus gives 185 m, for a
         // total of 1419 m.
         var bonusDistance = distance * scoreBonusPercent / 100;
         long totalDistance = distance + bonusDistance;
         
-        playerStats.wallet.AddCoinsAndSave(distanceCoin);
+        playerStats.wallet.AddCoinsAndSave(earnedCoins);
         // Clearing the run's coins after banking stops them being counted twice on the HUD.
         playerController.ResetCollectedCoinCount();
 
@@ -217,7 +217,7 @@ public class GameController : MonoBehaviour
         gameOverUILabels.distanceLabel.text = string.Format("{0} m", distance);
         gameOverUILabels.bonusDistanceLabel.text = string.Format("{0} m", bonusDistance);
         gameOverUILabels.totalDistanceLabel.text = string.Format("{0} m", totalDistance);
-        gameOverUILabels.coinsCollectedLabel.text = string.Format("{0} X {1}", collectedCoins, bonusCoins);
+        gameOverUILabels.coinsCollectedLabel.text = string.Format("{0} X {1}", collectedCoins, coinMultiplier);
         gameOverUILabels.newRecordLabel.text = !newBestDistance ? string.Empty : "New record!";
         gameOverUILabels.titleLabel.text = this.MessageForCoveringDistance(totalDistance);
 

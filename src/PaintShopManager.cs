@@ -63,8 +63,8 @@ public class PaintShopManager : MonoBehaviour
         DismissAlert();
 
         // A ChartboostHelper must exist in the scene.
-        ChartboostHelper chartbost = (ChartboostHelper)FindObjectOfType(typeof(ChartboostHelper));
-        chartbost.ShowInterstitial(ChartboostHelper.PAINTSHOP_INTERSTITIAL);
+        ChartboostHelper chartboostHelper = (ChartboostHelper)FindObjectOfType(typeof(ChartboostHelper));
+        chartboostHelper.ShowInterstitial(ChartboostHelper.PAINTSHOP_INTERSTITIAL);
     }
     
     public virtual void  Update ()
