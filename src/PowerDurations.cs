@@ -41,8 +41,8 @@ public class LevelCostDurationMapping
 	
 	public int CostForLevel( PowerLevel powerLevel )
 	{
-		// The int cost goes through a float and back, which is exact for values up to 16777216.
-		float costForLevel = 0;
+		// An unlisted level costs 0.
+		int costForLevel = 0;
 		switch ( powerLevel )
 		{
 			case PowerLevel.Level0 : costForLevel = level0.cost;
@@ -58,7 +58,7 @@ public class LevelCostDurationMapping
 			case PowerLevel.Level5 : costForLevel = level5.cost;
 											break;
 		}
-		return (int)costForLevel;
+		return costForLevel;
 	}	
 }
 

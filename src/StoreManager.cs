@@ -259,7 +259,7 @@ public class StoreManager : MonoBehaviour
     public virtual void  TransactionRestored (string productIdentifier)
     {
         Debug.Log("Restored " + productIdentifier);
-        if (productIdentifier == "com.zendatro.skyRush.coinDoubler") {
+        if (productIdentifier == coinDoublerIdentifier) {
             playerStats.powerDurations.ActivateCoinDoublerAndSave();
             coinDoublerItemScript.costLabel.text = "Purchased";
             ShowAlert("Coin doubler unlocked!", "Nice!");
