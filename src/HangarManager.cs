@@ -211,6 +211,6 @@ public class HangarManager : MonoBehaviour
 
     public void LoadStoreScene()
     {
-        Application.LoadLevel("Store");
+        Application.LoadLevel(SceneLoadHelper.STORE_SCENE_NAME);
     }
 }
